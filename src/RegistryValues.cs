@@ -66,7 +66,7 @@ namespace UpdaterServiceUtility
                             // The registry holds seconds; for example 3600 becomes 3,600,000 ms.
                             // Parsing uses the current culture, and text that fails to parse falls
                             // through to the catch with the default.
-                            defaultValue = double.Parse(value.ToString()) * 1000; ;
+                            defaultValue = double.Parse(value.ToString()) * 1000;
                         }
                     }
                 }
