@@ -54,12 +54,12 @@ namespace UpdaterServiceUtility
             double defaultValue = 1000 * 60 * 60 * 24;
             try
             {
-                using (var icaRegistryKey = Registry.LocalMachine.CreateSubKey(ObrotroRegistryPath, true))
+                using (var obrotroRegistryKey = Registry.LocalMachine.CreateSubKey(ObrotroRegistryPath, true))
                 {
-                    if (icaRegistryKey != null)
+                    if (obrotroRegistryKey != null)
                     {
-                        var value = icaRegistryKey.GetValue(PeriodicUpdateCheckIntervalInSeconds);
-                        icaRegistryKey.Close();
+                        var value = obrotroRegistryKey.GetValue(PeriodicUpdateCheckIntervalInSeconds);
+                        obrotroRegistryKey.Close();
 
                         if (value != null)
                         {
